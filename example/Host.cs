@@ -73,11 +73,16 @@ public static class Host
             var a = Find(string.Join(' ', words[..i]));
             var b = Find(string.Join(' ', words[i..]));
             if (a == null || b == null) continue;
-            a.SendMessage("OnTriggerEnter", b.GetComponent<Collider>());
-            b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>());
+            Hit(a, b);
             return;
         }
         Console.WriteLine("not found: " + names);
+    }
+
+    public static void Hit(GameObject a, GameObject b)
+    {
+        a.SendMessage("OnTriggerEnter", b.GetComponent<Collider>());
+        b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>());
     }
 
     public static string Show(string name)
