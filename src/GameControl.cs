@@ -239,6 +239,7 @@ public class GameControl : MonoBehaviour {
         RetryCost = 1;
 
         PresentsScore = 0f;
+        CandyScore = 0f;
         MaxScore = 0f;
         WatchTrailercount = 0;
 
