@@ -14,6 +14,7 @@ public static class Host
     {
         Scenes.Register();
         Engine.Boot("menu");
+        Engine.Frame();
     }
 
     public static void Run(TextReader input)

@@ -148,6 +148,9 @@ public class GameTests : Play
         var enemySnowball = GameControl.EnemySnowballsList[0];
         enemySnowball.SetActive(true);
         Assert.Equal(new Vector3(-18f, 6f, 0f).ToString(), enemySnowball.GetComponent<Rigidbody>().velocity.ToString());
+        Host.Hit(enemySnowball, Find("Kill Area"));
+        Assert.False(enemySnowball.activeSelf);
+        enemySnowball.SetActive(true);
         Host.Hit(snowball, enemySnowball);
         Assert.False(snowball.activeSelf);
         Assert.False(enemySnowball.activeSelf);

@@ -224,7 +224,6 @@ public class MenuTests : Play
 
         PlayerPrefs.SetString("40candyPrice", "cached");
         Host.Start();
-        Wait(1f / 60f);
         Assert.Equal("cached", Text("Buy 40/Label"));
         Wait(0.1f);
         Assert.Equal("$0.99", Text("Buy 40/Label"));
