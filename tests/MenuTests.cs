@@ -83,15 +83,22 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void FirstAndNextToLastLevelsHaveFixedBars()
+    public void FirstAndNextToLastLevelsHaveFixedBarsAndTheLastPurchaseHidesTheButtons()
     {
         PlayerPrefs.SetInt("StrengthLevel", 9);
+        PlayerPrefs.SetInt("BankPresents", 1000);
         Menu();
         Assert.Equal(0.1f, Slider("Damage Bar"));
         Assert.Equal("40", Text("Damage Upgrade Present Price"));
         Assert.Equal("2", Text("Damage Upgrade Candy Price"));
         Assert.Equal(1f, Slider("Strength Bar Next"));
         Assert.Equal(0.907f, Slider("Strength Bar"), 3);
+
+        Click("Strength Presents");
+        Assert.Equal(10, PlayerPrefs.GetInt("StrengthLevel"));
+        Assert.Equal("Maxed Out!", Text("Strength Next Level"));
+        Assert.False(Active("Strength Presents"));
+        Assert.False(Active("Strength Candy"));
     }
 
     [Fact]
