@@ -278,6 +278,7 @@ public class GameTests : Play
         Wait(1.5f);
         Click("ContinueCandy");
         Assert.Equal(9, PlayerPrefs.GetInt("BankCandy"));
+        Host.Hit(Spawn(GameControl.EnemyHoverpodList, "HoverPod"), Player);
         Assert.Equal(70f, GameControl.PlayerHealth);
         Wait(2.4f);
         Assert.True(GameControl.PlayerInvincible);
