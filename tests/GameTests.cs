@@ -111,10 +111,13 @@ public class GameTests : Play
         Wait(0.5f);
         Assert.Equal(30.28f, Player.transform.position.x, 1);
         Assert.Equal(17.03f, Player.transform.position.y, 1);
+        Engine.Mouse(320f, 180f);
+        Wait(0.5f);
+        Assert.Equal(-30.28f, Player.transform.position.x, 1);
         Host.Do("release Player");
         Engine.Mouse(0f, 0f);
         Wait(0.5f);
-        Assert.Equal(30.28f, Player.transform.position.x, 1);
+        Assert.Equal(-30.28f, Player.transform.position.x, 1);
 
         var before = ActiveCount(GameControl.SnowballsList);
         Wait(4f);
