@@ -23,8 +23,6 @@ namespace UnityEngine
             else
                 go.kept = true;
         }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
