@@ -156,12 +156,14 @@ namespace UnityEngine
             var was = g.activeInHierarchy;
             g.activeSelf = value;
             if (building || g.prefab || g.destroyed || was == g.activeInHierarchy) return;
+            if (value) Enable(g);
+            else foreach (var o in Tree(g, all: false)) Disable(o);
+        }
+
+        private static void Enable(GameObject g)
+        {
             foreach (var o in Tree(g, all: false))
-                foreach (var b in o.components.OfType<MonoBehaviour>().ToList())
-                {
-                    if (value) Wake(b);
-                    else if (b.enabledNow) Stop(b);
-                }
+                foreach (var b in o.components.OfType<MonoBehaviour>().ToList()) Wake(b);
         }
 
         private static void Disable(GameObject g)
@@ -209,9 +211,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (var c in map.Values.OfType<Component>()) Remap(c, map);
             building = wasBuilding;
-            if (!building && copy.activeSelf)
-                foreach (var o in Tree(copy, all: false))
-                    foreach (var b in o.components.OfType<MonoBehaviour>().ToList()) Wake(b);
+            if (!building && copy.activeSelf) Enable(copy);
             return copy;
         }
 
