@@ -103,8 +103,7 @@ public class GameTests : Play
     [Fact]
     public void SantaFollowsAPressAndThrowsSnowballs()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         Wait(2.1f);
         Assert.Equal(-10.37f, Player.transform.position.x, 2);
         Host.Do("press Player 960 540");
@@ -128,8 +127,7 @@ public class GameTests : Play
     public void TheCannonThrowsFasterAndHarder()
     {
         PlayerPrefs.SetString("HasSnowCanon", "y");
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         var snowball = Thrown();
         Assert.Equal(new Vector3(22f, 4.4f, 0f).ToString(), snowball.GetComponent<Rigidbody>().velocity.ToString());
         var before = ActiveCount(GameControl.SnowballsList);
@@ -140,8 +138,7 @@ public class GameTests : Play
     [Fact]
     public void SnowballsLaunchAndAreRecycledOrCancelOut()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         var snowball = Thrown();
         Assert.Equal(new Vector3(18f, 6f, 0f).ToString(), snowball.GetComponent<Rigidbody>().velocity.ToString());
         Host.Do("hit Snowball(Clone) Kill Area");
@@ -162,8 +159,7 @@ public class GameTests : Play
     [Fact]
     public void JetpackElvesTakeDamageDropRewardsShootAndHurtSanta()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         GameControl.level = 7;
         GameControl.levelMultiplierDynamic = 2.5f;
         WaveMaker.Instance.MakeJetpackElf();
@@ -193,8 +189,7 @@ public class GameTests : Play
     [Fact]
     public void HoverboardsAndPodsScaleHealthAndPodsDropFour()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         GameControl.levelMultiplierDynamic = 2.5f;
         var board = Spawn(GameControl.EnemyHoverboardList, "HoverboardElf");
         Host.Hit(board, Thrown());
@@ -219,8 +214,7 @@ public class GameTests : Play
     [Fact]
     public void CollectingPresentsAndCandyCountsUnlessInvincible()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         var present = GameControl.BasicPresentList[0];
         present.SetActive(true);
         var start = present.transform.position;
@@ -249,8 +243,7 @@ public class GameTests : Play
     [Fact]
     public void DeathCountsDownThenBanksTheRunAndUnlocks()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         GameControl.PresentsScore = 150;
         Die();
         Assert.Equal("Your Score: 150", Text("FailMenuCurrentScore"));
@@ -275,8 +268,7 @@ public class GameTests : Play
     [Fact]
     public void ContinuingWithCandyCostsOneThenTwiceTheRetries()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         Die();
         Wait(1.5f);
         Click("ContinueCandy");
@@ -303,8 +295,7 @@ public class GameTests : Play
     [Fact]
     public void AdvertsGiveAContinueUpToTheLimitAndDoublePoints()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         for (var view = 1; view <= GameControl.WatchTrailerMax; view++)
         {
             Die();
@@ -348,8 +339,7 @@ public class GameTests : Play
     [Fact]
     public void ReplayStartsAFreshRunThatBanksOnlyItsOwnCandy()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         var candy = GameControl.ParaCandyList[0];
         candy.SetActive(true);
         Host.Hit(candy, Player);
@@ -397,8 +387,7 @@ public class GameTests : Play
     [Fact]
     public void AHitShakesTheCameraAndLowersSantasBar()
     {
-        Game();
-        GameControl.GamePlaying = false;
+        Game(waves: false);
         var camera = Find("Main Camera").transform;
         var enemySnowball = GameControl.EnemySnowballsList[0];
         enemySnowball.SetActive(true);

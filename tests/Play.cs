@@ -39,13 +39,15 @@ public abstract class Play : IDisposable
         Wait(0.1f);
     }
 
-    protected static void Game(string level = "lapland", bool tutorialDone = true)
+    /// <summary>waves: false stops the wave maker, so only the test's own enemies come out.</summary>
+    protected static void Game(string level = "lapland", bool tutorialDone = true, bool waves = true)
     {
         PlayerPrefs.SetString("level", level);
         if (tutorialDone) PlayerPrefs.SetString("TutorialDone", "y");
         Menu();
         Click("GotoGame");
         Wait(0.1f);
+        if (!waves) GameControl.GamePlaying = false;
     }
 
     protected static void Wait(float seconds) => Host.Wait(seconds);
