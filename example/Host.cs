@@ -1,5 +1,5 @@
-// The host: plays the engine's part for the scripts. It starts on scene "menu", runs frames and
-// delivers clicks, presses, tilt and contacts, one command a line:
+// The host: plays the engine's part for the scripts. It starts on scene "menu" (or the one it is
+// given), runs frames and delivers clicks, presses, tilt and contacts, one command a line:
 //   wait S | click NAME | press NAME X Y | release NAME | tilt X Y | hit A B | show NAME
 // NAME may be a path A/B/C: the first active A, then its children by name.
 using System;
@@ -10,10 +10,10 @@ using UnityEngine;
 
 public static class Host
 {
-    public static void Start()
+    public static void Start(string scene = "menu")
     {
         Scenes.Register();
-        Engine.Boot("menu");
+        Engine.Boot(scene);
         Engine.Frame();
     }
 
@@ -80,20 +80,17 @@ public static class Host
         Console.WriteLine("not found: " + names);
     }
 
-    public static void Hit(GameObject a, GameObject b)
-    {
-        a.SendMessage("OnTriggerEnter", b.GetComponent<Collider>());
-        b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>());
-    }
+    public static void Hit(GameObject a, GameObject b) => Engine.Contact(a, b);
 
     public static string Show(string name)
     {
         var go = Find(name);
         if (go == null) return "not found: " + name;
         var t = go.transform;
-        var text = go.GetComponent<UILabel>()?.text ?? go.GetComponent<UISlider>()?.value.ToString(CultureInfo.InvariantCulture);
+        var text = go.GetComponent<UILabel>()?.text ?? go.GetComponent<GUIText>()?.text ?? go.GetComponent<UISlider>()?.value.ToString(CultureInfo.InvariantCulture);
+        var velocity = go.GetComponent<Rigidbody>() is Rigidbody body ? $", velocity {body.velocity}" : "";
         return FormattableString.Invariant(
-            $"{name}: active {go.activeSelf}, position {t.position}, scale {t.localScale}, alpha {go.GetComponent<TweenAlpha>()?.value ?? 1f}, text {text}");
+            $"{name}: active {go.activeSelf}, position {t.position}, rotation {t.rotation}, scale {t.localScale}{velocity}, alpha {go.GetComponent<TweenAlpha>()?.value ?? 1f}, text {text}");
     }
 
     private static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);

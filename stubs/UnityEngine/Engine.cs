@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop: scenes, the life cycle of behaviours (Awake,
 // OnEnable, Start, FixedUpdate, Update, OnDisable), coroutines, invokes and messages by name.
 // Engine's public members are the host's small surface: register a scene builder, boot, run a
-// frame, mark a prefab, set the mouse and the tilt. Everything else here is Unity's own behaviour.
+// frame, deliver a contact, mark a prefab, set the mouse and the tilt. Everything else here is Unity's own behaviour.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,13 +58,8 @@ namespace UnityEngine
             Time.deltaTime = Time.timeScale / 60f;
             Time.time += Time.deltaTime;
 
-            var live = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in live)
-                if (b.enabledNow && !b.started)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
+            StartDue();
+            var live = Behaviours();
             if (Time.timeScale > 0f)
                 foreach (var b in live)
                     if (b.enabledNow && b.started) Send(b, "FixedUpdate");
@@ -110,8 +105,29 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>A contact from the physics step: A gets OnTriggerEnter with B's collider and B
+        /// with A's. As in Unity, the due Starts run before the physics step.</summary>
+        public static void Contact(GameObject a, GameObject b)
+        {
+            StartDue();
+            a.SendMessage("OnTriggerEnter", b.GetComponent<Collider>());
+            b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>());
+        }
+
         public static void Mouse(float x, float y) => Input.mousePosition = new Vector3(x, y, 0f);
         public static void Tilt(float x, float y) => Input.acceleration = new Vector3(x, y, 0f);
+
+        private static List<MonoBehaviour> Behaviours() => objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+
+        private static void StartDue()
+        {
+            foreach (var b in Behaviours())
+                if (b.enabledNow && !b.started)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
+        }
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => g.activeInHierarchy).ToList();
 
