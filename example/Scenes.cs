@@ -1,4 +1,4 @@
-// The two scenes, "menu" and "game", built in code with the objects, components, tags and
+// The scenes, "menu", "game" and the debug scene "healthbar", built in code with the objects, components, tags and
 // inspector values that the scripts look up. Art (models, clips, terrain) is left blank.
 using Soomla.Store.Example;
 using UnityEngine;
@@ -9,6 +9,8 @@ public static class Scenes
     {
         Engine.Register("menu", Menu);
         Engine.Register("game", Game);
+        Engine.Register("healthbar", () =>
+            Obj("Bar").AddComponent<test_healthbar>().status = Obj("Status").AddComponent<GUIText>());
     }
 
     private static GameObject Obj(string name, GameObject parent = null, string tag = null)
@@ -32,6 +34,7 @@ public static class Scenes
     private static void Menu()
     {
         var camera = Obj("Main Camera", null, "MainCamera");
+        camera.transform.position = new Vector3(0.1f, 0.8f, -8.15f);
         camera.AddComponent<Camera>();
         Add<ParticleSystem>("Snow Particles");
 
@@ -57,12 +60,16 @@ public static class Scenes
         Add<DismissTutorialMenu>("DismissTutorialMenu", Panel("Panel - Menu Tutorial"));
 
         Add<UILabel>("MenuTopScore", title);
-        var gotoMap = Add<GotoMap>("GotoMap", title);
-        gotoMap.UITitleMenu = title;
-        gotoMap.UIMapMenu = map;
-        gotoMap.TheCamera = camera;
-        gotoMap.UICustomiseMenu = customise;
-        gotoMap.UIEconomy = economy;
+        // GotoMap is also the customise panel's way back.
+        foreach (var panel in new[] { title, customise })
+        {
+            var gotoMap = Add<GotoMap>("GotoMap", panel);
+            gotoMap.UITitleMenu = title;
+            gotoMap.UIMapMenu = map;
+            gotoMap.TheCamera = camera;
+            gotoMap.UICustomiseMenu = customise;
+            gotoMap.UIEconomy = economy;
+        }
 
         Add<UILabel>("GUIPresentCount", economy);
         Add<UILabel>("GUICandyCount", economy);
@@ -103,7 +110,7 @@ public static class Scenes
             UpgradeButtons(ability, ability + " Upgrade", customise);
         }
         UpgradeButtons("SnowCanon", "Snow Canon", customise);
-        Add<UILabel>("LabelSnowCanon", customise);
+        Add<UILabel>("LabelSnowCanon", customise).text = "Snow Canon";
         Obj("PlayerSnowCanon");
         Add<GotoGame>("GotoGame", customise);
 
@@ -164,13 +171,14 @@ public static class Scenes
         game.BasicPresent = Prefab("Present", null, typeof(PresentPara), typeof(Collider));
         game.ParaCandy = Prefab("ParaCandy", null, typeof(ParaCandy), typeof(Collider));
         game.PresentsScoreLabel = Add<UILabel>("PresentsScoreLabel");
+        game.PresentsScoreLabel.text = "0";
 
         var camera = Obj("Main Camera", null, "MainCamera");
         camera.transform.position = new Vector3(0f, 0f, -59f);
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraControl>();
 
-        var fail = Panel("Panel - Fail Menu");
+        var fail = Panel("Panel - Fail Menu", 0f);
         Add<UILabel>("FailCountdown", fail);
         Add<UILabel>("FailMenuTopScore", fail);
         Add<UILabel>("FailMenuCurrentScore", fail);
@@ -179,7 +187,7 @@ public static class Scenes
         advertContinue.RewardType = "continue";
         advertContinue.AffectedByAdvertCount = true;
 
-        var end = Panel("Panel - End Game");
+        var end = Panel("Panel - End Game", 0f);
         Add<UILabel>("EndGamePresCollect", end);
         Add<UILabel>("AdditionalInfo", end);
         Add<UILabel>("TopScoreLabel", end);

@@ -248,6 +248,7 @@ public class GameTests : Play
         Die();
         Assert.Equal("Your Score: 150", Text("FailMenuCurrentScore"));
         Wait(1.1f);
+        Assert.Equal(1f, Alpha("Panel - Fail Menu"));
         Assert.Equal(0f, Bar("Player"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("6", Text("FailCountdown"));
@@ -259,6 +260,7 @@ public class GameTests : Play
         Assert.Equal("Congratulations! New Top Score!", GameControl.AdditionalInfo.text);
         Wait(5f);
         Assert.True(Active("Panel - End Game"));
+        Assert.Equal(1f, Alpha("Panel - End Game"));
         Assert.Equal("Top Score: 150", Text("TopScoreLabel"));
         Assert.Equal("You have unlocked Paris!", Text("InfoLabel"));
         Assert.True(PlayerPrefs.HasKey("UnlockParisMessage"));
@@ -404,9 +406,7 @@ public class GameTests : Play
     [Fact]
     public void DebugHealthBarTakesARandomWidthEveryThreeSeconds()
     {
-        Engine.Register("healthbar", () =>
-            new GameObject("Bar").AddComponent<test_healthbar>().status = new GameObject("Status").AddComponent<GUIText>());
-        Engine.Boot("healthbar");
+        Host.Start("healthbar");
         var bar = Find("Bar");
         var status = Find("Status").GetComponent<GUIText>();
         var seen = new HashSet<string>();

@@ -55,6 +55,12 @@ public class MenuTests : Play
         Assert.Equal("lapland", PlayerPrefs.GetString("level"));
         Assert.False(Active("Panel - Map"));
         Assert.Equal(1f, Alpha("Panel - Customise"));
+
+        Click("GotoMap");
+        Wait(3.2f);
+        Assert.Equal(-1.35f, camera.position.y, 2);
+        Assert.Equal(0f, Alpha("Panel - Customise"));
+        Assert.True(Active("Panel - Map"));
     }
 
     [Fact]
@@ -141,6 +147,7 @@ public class MenuTests : Play
         PlayerPrefs.SetInt("BankPresents", 1600);
         Menu();
         Assert.False(Active("PlayerSnowCanon"));
+        Assert.NotEqual("", Text("LabelSnowCanon"));
         Click("SnowCanon Presents");
         Assert.Equal(100, PlayerPrefs.GetInt("BankPresents"));
         Assert.Equal("y", PlayerPrefs.GetString("HasSnowCanon"));
@@ -263,7 +270,7 @@ public class MenuTests : Play
         Click("LoadMenu");
         Wait(1.1f);
         Assert.Equal("menu", Application.loadedLevelName);
-        Assert.Equal(-4.28f, Find("Main Camera").transform.position.y, 2);
+        Assert.Equal(new Vector3(0.1f, -4.28f, -8.15f).ToString(), Find("Main Camera").transform.position.ToString());
         Assert.Equal(0f, Alpha("Panel - Title"));
         Assert.Equal(1f, Alpha("Panel - Customise"));
         Assert.Equal(1f, Time.timeScale);
