@@ -1,5 +1,6 @@
-// The scenes, "menu", "game" and the debug scene "healthbar", built in code with the objects, components, tags and
-// inspector values that the scripts look up. Art (models, clips, terrain) is left blank.
+// The scenes, "menu", "game" and the debug scene "healthbar", built in code with the objects,
+// components, tags and inspector values that the scripts look up. Art (models, clips, terrain) is
+// left blank.
 using Soomla.Store.Example;
 using UnityEngine;
 

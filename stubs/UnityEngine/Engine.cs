@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop: scenes, the life cycle of behaviours (Awake,
 // OnEnable, Start, FixedUpdate, Update, OnDisable), coroutines, invokes and messages by name.
 // Engine's public members are the host's small surface: register a scene builder, boot, run a
-// frame, deliver a contact, mark a prefab, set the mouse and the tilt. Everything else here is Unity's own behaviour.
+// frame, deliver a contact, mark a prefab, set the mouse and the tilt. Everything else here is
+// Unity's own behaviour.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,8 +59,8 @@ namespace UnityEngine
             Time.deltaTime = Time.timeScale / 60f;
             Time.time += Time.deltaTime;
 
-            StartDue();
             var live = Behaviours();
+            StartDue(live);
             if (Time.timeScale > 0f)
                 foreach (var b in live)
                     if (b.enabledNow && b.started) Send(b, "FixedUpdate");
@@ -109,7 +110,7 @@ namespace UnityEngine
         /// with A's. As in Unity, the due Starts run before the physics step.</summary>
         public static void Contact(GameObject a, GameObject b)
         {
-            StartDue();
+            StartDue(Behaviours());
             a.SendMessage("OnTriggerEnter", b.GetComponent<Collider>());
             b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>());
         }
@@ -119,9 +120,9 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Behaviours() => objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
-        private static void StartDue()
+        private static void StartDue(List<MonoBehaviour> behaviours)
         {
-            foreach (var b in Behaviours())
+            foreach (var b in behaviours)
                 if (b.enabledNow && !b.started)
                 {
                     b.started = true;
