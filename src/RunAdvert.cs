@@ -39,14 +39,15 @@ public class RunAdvert : MonoBehaviour {
 
 
 	/// <summary>
-	/// Hides the button when no video is ready, or once the watch limit is reached for
-	/// count-limited buttons.
+	/// Fades the button out while no video is ready, and hides it once the watch limit is reached
+	/// for count-limited buttons.
 	/// </summary>
 	void Update(){
 
-		if (!Advertisement.isReady("rewardedVideoZone")) {
-			gameObject.SetActive(false);	
-				}
+		// Faded, not deactivated: an inactive button would never check again, and the first
+		// video is still being fetched on the frames after Initialize. NGUI takes no click on a
+		// widget at alpha 0.
+		TweenAlpha.Begin(gameObject, 0f, Advertisement.isReady("rewardedVideoZone") ? 1f : 0f);
 
 
 		if (AffectedByAdvertCount) {

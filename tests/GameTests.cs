@@ -301,6 +301,12 @@ public class GameTests : Play
         for (var view = 1; view <= GameControl.WatchTrailerMax; view++)
         {
             Die();
+            // The first video is still being fetched: the button waits hidden, then shows.
+            Wait(0.05f);
+            Assert.Equal(view == 1 ? 0f : 1f, Alpha("AdvertContinue"));
+            Wait(UnityEngine.Advertisements.Advertisement.LoadSeconds);
+            Assert.True(Active("AdvertContinue"));
+            Assert.Equal(1f, Alpha("AdvertContinue"));
             Click("AdvertContinue");
             Wait(2.9f);
             Assert.True(GameControl.ViewingAdvert);
