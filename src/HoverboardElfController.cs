@@ -73,8 +73,8 @@ public class HoverboardElfController : MonoBehaviour
 
 		//very first time the enemy is created, it will make no sound (this function happens on startup as well as every enable)
 		if (EnableCount != 0) {
-			// The upper bound is exclusive, so this yields 1 to 8.
-			int randomCry = Random.Range (1, 9);
+			// The upper bound is exclusive, so this yields 1 to 9.
+			int randomCry = Random.Range (1, 10);
 			switch (randomCry) {
 			case 1:
 				GameControl.PlayAudio (CrySound1);

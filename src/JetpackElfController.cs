@@ -67,8 +67,8 @@ public class JetpackElfController : MonoBehaviour
 
 		//very first time the enemy is created, it will make no sound (this function happens on startup as well as every enable)
 		if (EnableCount != 0) {
-			// Yields 1 to 8, since the upper bound is exclusive.
-			int randomCry = Random.Range (1, 9);
+			// Yields 1 to 9, since the upper bound is exclusive.
+			int randomCry = Random.Range (1, 10);
 			switch (randomCry) {
 			case 1:
 				GameControl.PlayAudio (CrySound1);
