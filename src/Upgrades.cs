@@ -157,8 +157,8 @@ public class Upgrades : MonoBehaviour {
 		// log10(5)*0.75 ≈ 0.52, next bar log10(6)*0.8 ≈ 0.62.
 		ThePart = LogScale/AmountOfLevels;
 		
-		StrengthBarNext.value = Mathf.Log(StrengthLevel+1, AmountOfLevels) * ((ThePart * StrengthLevel) + LogScale); 
-		DamageBarNext.value = Mathf.Log(DamageLevel+1, AmountOfLevels) * ((ThePart * DamageLevel) + LogScale); 
+		StrengthBarNext.value = Mathf.Log(StrengthLevel+1, AmountOfLevels) * ((ThePart * (StrengthLevel+1)) + LogScale); 
+		DamageBarNext.value = Mathf.Log(DamageLevel+1, AmountOfLevels) * ((ThePart * (DamageLevel+1)) + LogScale); 
 		
 		
 		if (StrengthLevel == 1){

@@ -72,7 +72,7 @@ public class MenuTests : Play
         Assert.Equal("Level 5", Text("Strength Level"));
         Assert.Equal("To Level 6:", Text("Strength Next Level"));
         Assert.Equal(0.524f, Slider("Strength Bar"), 3);
-        Assert.Equal(0.584f, Slider("Strength Bar Next"), 3);
+        Assert.Equal(0.623f, Slider("Strength Bar Next"), 3);
         Assert.Equal("370", Text("Strength Upgrade Present Price"));
         Assert.Equal("18", Text("Strength Upgrade Candy Price"));
         Assert.Equal("1500", Text("Snow Canon Present Price"));
