@@ -26,6 +26,12 @@ public class CameraControl : MonoBehaviour {
                 0,
                 originRotation.w + Random.Range(-shake_intensity, shake_intensity) * 0.2f);
             shake_intensity -= shake_decay;
+            // The last frame of the shake puts the camera back where it was.
+            if (shake_intensity <= 0)
+            {
+                transform.position = originPosition;
+                transform.rotation = originRotation;
+            }
         }
     }
 
