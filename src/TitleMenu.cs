@@ -211,8 +211,11 @@ public class TitleMenu : MonoBehaviour
 				Instance.StartCoroutine (ShowInfoPanel ());
 		}
 
+		private static int infoShown;
+
 		public static IEnumerator ShowInfoPanel ()
 		{
+				int shown = ++infoShown;
 				TweenAlpha.Begin (UIInfoWindow, 0.5f, 1f);
 
 				Debug.Log ("started coroutine");
@@ -220,7 +223,9 @@ public class TitleMenu : MonoBehaviour
 
 				yield return new WaitForSeconds (timeDelay);
 
-				TweenAlpha.Begin (UIInfoWindow, 0.5f, 0f);
+				// Only the latest message fades the panel out, 3.5 s after it was shown.
+				if (shown == infoShown)
+						TweenAlpha.Begin (UIInfoWindow, 0.5f, 0f);
 		}
 
 		#endregion
