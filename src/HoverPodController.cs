@@ -60,9 +60,9 @@ public class HoverPodController : MonoBehaviour {
 
         // Random.Range with ints excludes the top, so values are 0 to 5 and 4 gives a one in six
         // candy drop instead of presents.
-        int GotThePower = Random.Range(0, 6);
+        int dropRoll = Random.Range(0, 6);
 
-        if (GotThePower == 4) {
+        if (dropRoll == 4) {
             // Drops up to presentsDropped items from inactive pool entries; fewer spawn if the
             // pool is short.
             for (int i = 0; i < GameControl.ParaCandyList.Count; i++) {
@@ -99,8 +99,8 @@ public class HoverPodController : MonoBehaviour {
 
         // Snowball gives damage
         if (other.tag == "missile") {
-            GameObject OBJ1 = CFX_SpawnSystem.GetNextObject(GameControl.CFXM_Hit_C_white, true);
-            OBJ1.gameObject.transform.position = gameObject.transform.position;
+            GameObject ParticleEffect = CFX_SpawnSystem.GetNextObject(GameControl.CFXM_Hit_C_white, true);
+            ParticleEffect.gameObject.transform.position = gameObject.transform.position;
 
             GameControl.PlayAudio(HitSound);
             DealWithDamage(GameControl.PlayerSnowballDamage);
@@ -112,8 +112,8 @@ public class HoverPodController : MonoBehaviour {
             CancelInvoke("EnemyShootSnowball");
             CancelInvoke("DestroyObject");
 
-            GameObject OBJ1 = CFX_SpawnSystem.GetNextObject(GameControl.CFXM_Explosion, true);
-            OBJ1.gameObject.transform.position = gameObject.transform.position;
+            GameObject ParticleEffect = CFX_SpawnSystem.GetNextObject(GameControl.CFXM_Explosion, true);
+            ParticleEffect.gameObject.transform.position = gameObject.transform.position;
 
             GameControl.PlayAudio(HitSanta);
             gameObject.transform.parent.gameObject.SetActive(false);
@@ -139,8 +139,8 @@ public class HoverPodController : MonoBehaviour {
         // Hits after death can retrigger this only while the pod is still active; the parent is
         // deactivated in DestroyObject.
         if (dynamicHealth <= 0f) {
-            GameObject OBJ1 = CFX_SpawnSystem.GetNextObject(GameControl.CFXM_Explosion, true);
-            OBJ1.gameObject.transform.position = gameObject.transform.position;
+            GameObject ParticleEffect = CFX_SpawnSystem.GetNextObject(GameControl.CFXM_Explosion, true);
+            ParticleEffect.gameObject.transform.position = gameObject.transform.position;
 
             DestroyObject();
         }

@@ -128,8 +128,8 @@ public class HoverboardElfController : MonoBehaviour
         CancelInvoke("DestroyObject");
         
             // Range(0, 10) == 4 gives a 1 in 10 chance of parachute candy, otherwise a present.
-            int randA = Random.Range(0, 10);
-            if (randA == 4)
+            int dropRoll = Random.Range(0, 10);
+            if (dropRoll == 4)
             {
                 // Uses the first inactive pooled object. If the pool is fully in use, nothing
                 // drops.

@@ -120,8 +120,8 @@ public class JetpackElfController : MonoBehaviour
         CancelInvoke("DestroyObject");
 
         // Candy drops on a 1 in 22 chance, rarer than the hoverboard elf's 1 in 10.
-        int randA = Random.Range(0, 22);
-        if (randA == 4)
+        int dropRoll = Random.Range(0, 22);
+        if (dropRoll == 4)
         {
             // Takes the first free pooled candy. Nothing drops if none is free.
             for (int i = 0; i < GameControl.ParaCandyList.Count; i++)
