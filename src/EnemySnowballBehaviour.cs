@@ -11,11 +11,11 @@ public class EnemySnowballBehaviour : MonoBehaviour {
 
 	/// <summary>
 	/// Pooled object: velocity is cleared before the launch force so a reused snowball does not
-	/// keep its previous motion. The launch force is fixed and ThrowStrength is not read here.
+	/// keep its previous motion.
 	/// </summary>
 	void OnEnable() {
         rigidbody.velocity = Vector3.zero;
-        rigidbody.AddForce(new Vector3(-900.0f, 300.0f, 0.0f));
+        rigidbody.AddForce(new Vector3(ThrowStrength, 300.0f, 0.0f));
 	}
 	
 	void OnDisable() {
