@@ -15,10 +15,10 @@ public class PresentPara : MonoBehaviour
 		{
 				CanMove = true;
 
-				rotateAmount = Random.Range (-0.4f, 0.4f * 2f);
-				// The upper bound evaluates to -1.8, below the lower one, so Random.Range picks
-				// between -1.8 and -1.2.
-				moveYamount = Random.Range (-1.2f, -0.6f * 3f);
+				rotateAmount = Random.Range (-0.4f, 0.8f);
+				// The upper bound -1.8 is below the lower one, so Random.Range picks between -1.8
+				// and -1.2.
+				moveYamount = Random.Range (-1.2f, -1.8f);
 				// Always negative: the present drifts left at 2.6 to 4.1 units a second.
 				moveXamount = Random.Range (-2.6f, -4.1f);
 		}

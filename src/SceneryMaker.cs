@@ -121,7 +121,7 @@ public class SceneryMaker : MonoBehaviour
 								if (!TerrainPool1List [i].activeInHierarchy) {
 										// New block goes at the slot after the current count, e.g.
 										// 4 blocks of 260 from -100 puts it at 940.
-										float xPosFixture = terrainSize * (float)amountTerrainSpawned + xPosOffset;
+										float xPosFixture = terrainSize * amountTerrainSpawned + xPosOffset;
 										TerrainPool1List [i].transform.position = new Vector3 (xPosFixture, 0f, zPos);
 										TerrainPool1List [i].SetActive (true);
 										TerrainPool1List [i].gameObject.tag = "sceneryBlock" + UniqueID;
@@ -132,7 +132,7 @@ public class SceneryMaker : MonoBehaviour
 				} else if (randomTerrain >= 2) {
 						for (int i = 0; i < TerrainPool2List.Count; i++) {
 								if (!TerrainPool2List [i].activeInHierarchy) {
-										float xPosFixture = terrainSize * (float)amountTerrainSpawned + xPosOffset;
+										float xPosFixture = terrainSize * amountTerrainSpawned + xPosOffset;
 										TerrainPool2List [i].transform.position = new Vector3 (xPosFixture, 0f, zPos);
 										TerrainPool2List [i].SetActive (true);
 										TerrainPool2List [i].gameObject.tag = "sceneryBlock" + UniqueID;
