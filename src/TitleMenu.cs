@@ -59,13 +59,13 @@ public class TitleMenu : MonoBehaviour
 
 		private void Awake ()
 		{
-				// Restores normal speed in case the game scene left time paused or slowed.
 				Screen.showCursor = false;
 				Instance = this;
 
 				TheCamera = GameObject.Find ("Main Camera");
 				Snow = GameObject.Find ("Snow Particles");
 
+				// Restores normal speed in case the game scene left time paused or slowed.
 				Time.timeScale = 1f;
 
 				// Coming back from a game opens directly on the customise menu with the camera
@@ -173,9 +173,9 @@ public class TitleMenu : MonoBehaviour
 				}
 		}
 
-		public static void SetSnow (bool canMove)
+		public static void SetSnow (bool play)
 		{
-				if (canMove) {
+				if (play) {
 						Snow.particleSystem.Play ();
 				} else {
 						Snow.particleSystem.Pause ();
